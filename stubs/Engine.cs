@@ -9,7 +9,7 @@ namespace UnityEngine;
 
 public static class Vector3Members {
 	extension(Vector3) {
-		public static Vector3 zero => Vector3.Zero;
+		public static Vector3 zero => default;
 		public static Vector3 forward => Vector3.UnitZ;
 		public static Vector3 left => -Vector3.UnitX;
 		public static Vector3 up => Vector3.UnitY;
@@ -52,7 +52,7 @@ public class Object {
 
 	public static void Destroy(GameObject gameObject) => gameObject.Prefab().destroyed = true;
 
-	public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, Quaternion.identity);
+	public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, default);
 
 	public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
 		var copy = new GameObject(original.name) { tag = original.tag, activeSelf = original.activeSelf };

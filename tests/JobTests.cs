@@ -124,18 +124,21 @@ public class JobTests {
 	public void TileFallsThenReturnsToItsPool() {
 		var player = Game();
 		var manager = TileManager.Instance;
+		while (manager.currentTile.name != "leftTile")
+			manager.spawnTile();
 		var tile = manager.currentTile;
 		var body = tile.GetComponent<Rigidbody>();
 		Move(player, tile.transform.position);
 		Assert.Null(player.GameOverAnim.trigger);
+		var end = manager.currentTile;
 		Move(player);
 		Run(0.75f);
-		Assert.Equal((18, true), (manager.LeftTiles.Count + manager.TopTiles.Count, body.isKinematic));
+		Assert.Equal((false, true), (end == manager.currentTile, body.isKinematic));
 		Run(0.25f);
 		Assert.False(body.isKinematic);
 		Run(2);
 		Assert.Equal((false, true), (tile.activeSelf, body.isKinematic));
-		Assert.Contains(tile, tile.name == "leftTile" ? manager.LeftTiles : manager.TopTiles);
+		Assert.Contains(tile, manager.LeftTiles);
 	}
 
 	[Fact]
@@ -174,7 +177,6 @@ public class JobTests {
 		ads.okButton();
 		Advertisement.ready = true;
 		ads.watchVideo();
-		Advertisement.ready = false;
 		Assert.Equal((false, 1), (ads.noVideoPanel.activeSelf, Advertisement.shown));
 	}
 }
