@@ -169,7 +169,6 @@ public static class Physics {
 		hit = default;
 		return Object.All<Collider>().Any(c => ray.origin.Y - c.transform.position.Y >= c.size.Y / 2 && Within((ray.origin - c.transform.position) * new Vector3(1, 0, 1), c.size));
 	}
-
 }
 
 public static class Application {
