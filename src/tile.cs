@@ -45,6 +45,7 @@ public class Tile : MonoBehaviour {
 
 		yield return new WaitForSeconds (2);
 
+		transform.GetChild (1).gameObject.SetActive (false);
 
 		// Relies on the names set in createTiles; a tile with any other name stays active and is
 		// never pooled.

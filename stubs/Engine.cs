@@ -92,7 +92,6 @@ public class GameObject : Object {
 
 	public static GameObject FindGameObjectWithTag(string tag) => scene.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
-	// Takes it out of the scene, as a prefab.
 	public GameObject Prefab() {
 		scene.Remove(this);
 		transform.children.ForEach(child => child.gameObject.Prefab());
@@ -154,7 +153,6 @@ public class Camera : Component { }
 public class Animator : Component { public string trigger; public void SetTrigger(string name) => trigger = name; }
 public class AudioSource : Component { public int plays; public void Play() => plays++; }
 
-// Plays for one second from its start.
 public class ParticleSystem : Behaviour {
 	float end;
 	void Start() => end = Time.time + 1;
@@ -209,7 +207,7 @@ public static class Application {
 		Send(contacts.Except(now), "OnTriggerExit");
 		contacts = now;
 		foreach (var b in Object.All<Behaviour>())
-			if (b.started && b.enabled)
+			if (b.started)
 				Call(b, "Update");
 		foreach (var w in waiting.ToList())
 			if (w.time <= Time.time) {

@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using Vector3 = System.Numerics.Vector3;
 
-// A test a job in ../shared/jobs.md, then faults in their rules; one class, as the scene is shared.
+// One class, as the scene is shared.
 public class JobTests {
 
 	static readonly Color start = new(0.235f, 0.831f, 0.949f);
@@ -132,12 +132,14 @@ public class JobTests {
 		Assert.Null(player.GameOverAnim.trigger);
 		var end = manager.currentTile;
 		Move(player);
+		var pickup = tile.transform.GetChild(1).gameObject;
+		pickup.SetActive(true);
 		Run(0.75f);
 		Assert.Equal((false, true), (end == manager.currentTile, body.isKinematic));
 		Run(0.25f);
 		Assert.False(body.isKinematic);
 		Run(2);
-		Assert.Equal((false, true), (tile.activeSelf, body.isKinematic));
+		Assert.Equal((false, true, false), (tile.activeSelf, body.isKinematic, pickup.activeSelf));
 		Assert.Contains(tile, manager.LeftTiles);
 	}
 
