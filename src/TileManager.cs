@@ -133,22 +133,22 @@ public class TileManager : MonoBehaviour {
 
 		if (spawnIndex == 0) {
 
-			GameObject tile1 = leftTiles.Pop ();
-			tile1.SetActive(true);
+			GameObject tile = leftTiles.Pop ();
+			tile.SetActive(true);
 
-			tile1.transform.position = currentTile.transform.GetChild (0).transform.GetChild (spawnIndex).position;
+			tile.transform.position = currentTile.transform.GetChild (0).transform.GetChild (spawnIndex).position;
 
-			currentTile = tile1;
+			currentTile = tile;
 		} else if (spawnIndex == 1) {
 
-			GameObject tile2 = topTiles.Pop ();
+			GameObject tile = topTiles.Pop ();
 
-			tile2.SetActive (true);
+			tile.SetActive (true);
 
 
-			tile2.transform.position = currentTile.transform.GetChild (0).transform.GetChild (spawnIndex).position;
+			tile.transform.position = currentTile.transform.GetChild (0).transform.GetChild (spawnIndex).position;
 
-			currentTile = tile2;
+			currentTile = tile;
 
 		}
 
